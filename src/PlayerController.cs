@@ -21,7 +21,7 @@ public class PlayerController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
+        RotateRoot();
         if (Input.GetKeyDown(KeyCode.Mouse0))
         {
             ChooseRoot();
