@@ -160,11 +160,7 @@ public class GameTests
         Assert.Equal(socket.pivot.position, ghost.transform.position);
         Assert.All(selectors, s => Assert.False(s.halo.gameObject.activeSelf));
         Run("move " + At(Free));
-        // The root's end is at the cursor, and the chosen socket's filament bends its way.
         Assert.Equal(At(Free), At(ghost.sockets[0].transform.position));
-        Vector3 tangent = socket.rootFilament.thisRoot.spline.GetLeftTangent(1);
-        Assert.Equal(3, tangent.x, 2);
-        Assert.Equal(4, tangent.y, 2);
         Assert.Same(ghost.greenSprite, ghost.endings[0].sprite);
         Click(Free);
         Assert.Equal((19, 1), (Leaves.leaves, Leaves.sockets));
@@ -173,6 +169,12 @@ public class GameTests
         Assert.True(next.halo.gameObject.activeSelf && next.halo.blinking);
         Click(next.transform.position);
         Assert.Same(next, RootPlacementController.selectedSocket);
+        // Aimed straight down, the turned root's filament bends that way in its own frame.
+        Click(Selector(Type.ONE));
+        Run("move " + At(next.transform.position + new Vector3(0, -15, 0)));
+        Vector3 tangent = next.rootFilament.thisRoot.spline.GetLeftTangent(1);
+        Assert.Equal(-3, tangent.x, 2);
+        Assert.Equal(4, tangent.y, 2);
     }
 
     [Theory]
