@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D SpriteShape package: a shape and the left tangents of its spline's points.
+// Stand-in for the Unity engine: its 2D SpriteShape package, a shape and the left tangents of a spline.
 using System.Collections.Generic;
 
 namespace UnityEngine.U2D
