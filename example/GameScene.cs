@@ -11,8 +11,7 @@ public static class GameScene
 {
     public static void Build()
     {
-        GameObject camera = Make("Main Camera", null, 0, -25);
-        camera.transform.localPosition = new Vector3(0, -25, -10);
+        GameObject camera = Make("Main Camera", null, 0, -25, -10);
         camera.AddComponent<Camera>().orthographicSize = 30;
         VerticalScroller scroller = camera.AddComponent<VerticalScroller>();
         scroller.enableEdgeScrolling = true;
@@ -89,8 +88,7 @@ public static class GameScene
         for (int i = 0; i < 4; i++)
         {
             var type = (RootScript.RootType)i;
-            GameObject selector = Make("selector " + type, camera.transform, 35, 20 - 8 * i);
-            selector.transform.localPosition = new Vector3(35, 20 - 8 * i, 9);
+            GameObject selector = Make("selector " + type, camera.transform, 35, 20 - 8 * i, 9);
             Show(selector, "selector " + type);
             Box(selector, 5, 5);
             RootSelector rootSelector = selector.AddComponent<RootSelector>();
@@ -117,11 +115,11 @@ public static class GameScene
         Box(sprout, 4, 4);
     }
 
-    static GameObject Make(string name, Transform parent, float x, float y)
+    static GameObject Make(string name, Transform parent, float x, float y, float z = 0)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent);
-        go.transform.localPosition = new Vector3(x, y, 0);
+        go.transform.localPosition = new Vector3(x, y, z);
         return go;
     }
 

@@ -43,7 +43,7 @@ namespace UnityEngine
             loading = true;
             scenes[buildIndex]();
             loading = false;
-            objects.ToList().ForEach(Wake);
+            objects.Where(go => go.transform.parent == null).ToList().ForEach(Wake);
         }
 
         // One frame: Start for what has not started, OnMouseDown on the object under a new click,
