@@ -83,9 +83,6 @@ public class RootPlacementController : MonoBehaviour
         if (rootGhost.Type == RootScript.RootType.EXTR)
         {
             leavesScript.sockets -= 1;
-            // Extractor cost is 3 × (1 + layer/10), so layer 12 costs 6. Base cost is layer/3 + 1,
-            // so layer 7 costs 3.
-            leavesScript.setLeaves(leavesScript.leaves - calcExtractorCost(rootGhost.layer));
             if (rootGhost.colliders[0].IsTouchingLayers(LayerMask.GetMask("ResourceNode")))
             {
                 // Up to five contacts are read, and the first on the ResourceNode layer is used.
@@ -97,6 +94,10 @@ public class RootPlacementController : MonoBehaviour
                 // The node is emptied so it pays only once.
                 r.HarvestableAmount = 0;
             }
+            // The cost comes after the harvest, so a cost the harvest covers ends no game.
+            // Extractor cost is 3 × (1 + layer/10), so layer 12 costs 6. Base cost is layer/3 + 1,
+            // so layer 7 costs 3.
+            leavesScript.setLeaves(leavesScript.leaves - calcExtractorCost(rootGhost.layer));
         }
         // Clearing the ghost ends placement, and Update then resets flag.
         rootGhost = null;

@@ -90,7 +90,7 @@ public class Spawner : MonoBehaviour
         for (int i = 0; i < rockNumber; i++)
         {
             index = UnityEngine.Random.Range(0, spawnLocations.Count);
-            SpawnObjectAtLocation(data.RockPrefabs[UnityEngine.Random.Range(0, 1)], spawnLocations[index]);
+            SpawnObjectAtLocation(data.RockPrefabs[UnityEngine.Random.Range(0, data.RockPrefabs.Count)], spawnLocations[index]);
             spawnLocations.RemoveAt(index);
         }
     }

@@ -213,12 +213,15 @@ public class GameTests
         ResourceAmount water = FindObjectOfType<ResourceAmount>();
         int amount = (int)water.HarvestableAmount;
         Place(FirstSocket, Type.TWO, water.transform.position);
+        // The harvest covers a cost that takes every leaf, so the game goes on.
+        Leaves.leaves = 3;
         Place(RootPlacementController.sockets[0], Type.EXTR, water.transform.position);
-        Assert.Equal(18 - 3 + amount, Leaves.leaves);
+        Assert.Equal(3 - 3 + amount, Leaves.leaves);
+        Assert.False(Leaves.BrownPlant.activeSelf);
         Place(RootPlacementController.sockets[0], Type.EXTR, water.transform.position);
         RootScript second = FindObjectsOfType<RootScript>().Last(r => r.Type == Type.EXTR);
         Assert.True(second.colliders[0].IsTouchingLayers(LayerMask.GetMask("ResourceNode")));
-        Assert.Equal(18 - 6 + amount, Leaves.leaves);
+        Assert.Equal(3 - 6 + amount, Leaves.leaves);
     }
 
     [Fact]
