@@ -87,7 +87,7 @@ public class RootPlacementController : MonoBehaviour
             {
                 // Up to five contacts are read, and the first on the ResourceNode layer is used.
                 ContactPoint2D[] cArr = new ContactPoint2D[5];
-                int Value = rootGhost.colliders[0].GetContacts(cArr);
+                rootGhost.colliders[0].GetContacts(cArr);
                 ContactPoint2D contact = cArr.ToList().Find(c => c.collider != null && c.collider.gameObject.layer == LayerMask.NameToLayer("ResourceNode"));
                 ResourceAmount r = contact.collider.GetComponent<ResourceAmount>();
                 leavesScript.setLeaves(leavesScript.leaves + (int)r.HarvestableAmount);
