@@ -11,8 +11,8 @@ public class RootFilamentScript : MonoBehaviour
         // The angle comes in radians. Subtracting this object's own z rotation turns it into a
         // local direction.
         angle -= transform.rotation.eulerAngles.z * Mathf.PI / 180;
-        Vector3 temp = new Vector3(-Mathf.Sin(angle), Mathf.Cos(angle), 0) * 5;
+        Vector3 tangent = new Vector3(-Mathf.Sin(angle), Mathf.Cos(angle), 0) * 5;
         // The left tangent of spline point 1 is set to length 5 along that direction.
-        thisRoot.spline.SetLeftTangent(1, temp);
+        thisRoot.spline.SetLeftTangent(1, tangent);
     }
 }

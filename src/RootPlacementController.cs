@@ -17,7 +17,7 @@ public class RootPlacementController : MonoBehaviour
     public static List<RootSelector> selectors;
     public static LeavesScript leavesScript;
 
-    private bool flag;
+    private bool mouseReleased;
 
     public static void selectSocket(SocketScript socket)
     {
@@ -86,9 +86,9 @@ public class RootPlacementController : MonoBehaviour
             if (rootGhost.colliders[0].IsTouchingLayers(LayerMask.GetMask("ResourceNode")))
             {
                 // Up to five contacts are read, and the first on the ResourceNode layer is used.
-                ContactPoint2D[] cArr = new ContactPoint2D[5];
-                rootGhost.colliders[0].GetContacts(cArr);
-                ContactPoint2D contact = cArr.ToList().Find(c => c.collider != null && c.collider.gameObject.layer == LayerMask.NameToLayer("ResourceNode"));
+                ContactPoint2D[] contacts = new ContactPoint2D[5];
+                rootGhost.colliders[0].GetContacts(contacts);
+                ContactPoint2D contact = contacts.ToList().Find(c => c.collider != null && c.collider.gameObject.layer == LayerMask.NameToLayer("ResourceNode"));
                 ResourceAmount r = contact.collider.GetComponent<ResourceAmount>();
                 leavesScript.setLeaves(leavesScript.leaves + (int)r.HarvestableAmount);
                 // The node is emptied so it pays only once.
@@ -99,7 +99,7 @@ public class RootPlacementController : MonoBehaviour
             // so layer 7 costs 3.
             leavesScript.setLeaves(leavesScript.leaves - calcExtractorCost(rootGhost.layer));
         }
-        // Clearing the ghost ends placement, and Update then resets flag.
+        // Clearing the ghost ends placement, and Update then resets mouseReleased.
         rootGhost = null;
     }
 
@@ -157,8 +157,8 @@ public class RootPlacementController : MonoBehaviour
         updateGhostRotation();
         // Requiring a release after the ghost appears stops the click that chose the root from
         // also confirming it.
-        if (rootGhost != null && Input.GetMouseButtonUp(0)) flag = true;
-        if (rootGhost != null && Input.GetMouseButtonDown(0) && flag) confirmPlacement();
-        if (rootGhost == null) flag = false;
+        if (rootGhost != null && Input.GetMouseButtonUp(0)) mouseReleased = true;
+        if (rootGhost != null && Input.GetMouseButtonDown(0) && mouseReleased) confirmPlacement();
+        if (rootGhost == null) mouseReleased = false;
     }
 }

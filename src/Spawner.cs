@@ -41,12 +41,12 @@ public class Spawner : MonoBehaviour
             // Each used point is removed so two objects never share it. Every draw needs the list
             // to be non-empty.
             spawnLocations.RemoveAt(index);
-            float value1 = data.waterValueBase + Mathf.Floor(layer / 10) * 3;
-            float value2 = data.waterValueMultiplier + Mathf.Floor(layer / 30) * 1;
-            Vector2 value3 = data.waterValueRandomRange[layer];
+            float amountBase = data.waterValueBase + Mathf.Floor(layer / 10) * 3;
+            float amountMultiplier = data.waterValueMultiplier + Mathf.Floor(layer / 30) * 1;
+            Vector2 amountRange = data.waterValueRandomRange[layer];
             // Amount = (base + 3 per 10 layers) + (multiplier + 1 per 30 layers) × random. With
             // base 5, multiplier 2, layer 35 and range (1,3), this gives 14 + 3×[1,3], so 17..23.
-            go.GetComponent<ResourceAmount>().HarvestableAmount = value1 + value2 * UnityEngine.Random.Range(value3.x, value3.y);
+            go.GetComponent<ResourceAmount>().HarvestableAmount = amountBase + amountMultiplier * UnityEngine.Random.Range(amountRange.x, amountRange.y);
         }
     }
 
@@ -58,10 +58,10 @@ public class Spawner : MonoBehaviour
             index = UnityEngine.Random.Range(0, spawnLocations.Count);
             GameObject go = SpawnObjectAtLocation(data.ResourceNodesPrefabs[0], spawnLocations[index]);
             spawnLocations.RemoveAt(index);
-            float value1 = data.waterValueBase + Mathf.Floor(layer / 10) * 3;
-            float value2 = data.waterValueMultiplier + Mathf.Floor(layer / 30) * 1;
-            Vector2 value3 = data.waterValueRandomRange[layer];
-            go.GetComponent<ResourceAmount>().HarvestableAmount = value1 + value2 * UnityEngine.Random.Range(value3.x, value3.y);
+            float amountBase = data.waterValueBase + Mathf.Floor(layer / 10) * 3;
+            float amountMultiplier = data.waterValueMultiplier + Mathf.Floor(layer / 30) * 1;
+            Vector2 amountRange = data.waterValueRandomRange[layer];
+            go.GetComponent<ResourceAmount>().HarvestableAmount = amountBase + amountMultiplier * UnityEngine.Random.Range(amountRange.x, amountRange.y);
         }
     }
 
@@ -73,10 +73,10 @@ public class Spawner : MonoBehaviour
             index = UnityEngine.Random.Range(0, spawnLocations.Count);
             GameObject go = SpawnObjectAtLocation(data.ResourceNodesPrefabs[0], spawnLocations[index]);
             spawnLocations.RemoveAt(index);
-            float value1 = data.waterValueBase + Mathf.Floor(layer / 10) * 3;
-            float value2 = data.waterValueMultiplier + Mathf.Floor(layer / 30) * 1;
-            Vector2 value3 = data.waterValueRandomRange[layer];
-            go.GetComponent<ResourceAmount>().HarvestableAmount = value1 + value2 * UnityEngine.Random.Range(value3.x, value3.y);
+            float amountBase = data.waterValueBase + Mathf.Floor(layer / 10) * 3;
+            float amountMultiplier = data.waterValueMultiplier + Mathf.Floor(layer / 30) * 1;
+            Vector2 amountRange = data.waterValueRandomRange[layer];
+            go.GetComponent<ResourceAmount>().HarvestableAmount = amountBase + amountMultiplier * UnityEngine.Random.Range(amountRange.x, amountRange.y);
         }
     }
 
